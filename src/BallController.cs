@@ -125,7 +125,7 @@ public class BallController : MonoBehaviour
     {
         if (c.CompareTag("Basket"))
         {
-            GameManager.instance.score++;
+            GameManager.instance.MadeBasket();
         }
 
         if (c.CompareTag("RestartPlacement"))
