@@ -73,7 +73,7 @@ public class BallController : MonoBehaviour
             return;
         }
         Rigidbody body = touchedBodies [t.fingerId];
-        if (body == null) {
+        if (body == null || t.deltaTime == 0) {
             return;
         }
 

@@ -49,8 +49,7 @@ public class GameManager : MonoBehaviour
         if(gameStarted){
             timeLeft -= Time.deltaTime;
         }
-        // Keeps calling GameOver every frame once time runs out; only the screen is shown, time
-        // keeps counting only while gameStarted.
+        // Keeps calling GameOver every frame once time runs out.
         if(timeLeft < 0){
             GameOver();
         }
@@ -69,7 +68,7 @@ public class GameManager : MonoBehaviour
     public void GameOver()
     {
         gameOverScreen.SetActive(true);
-       
+        gameStarted = false;
         
     }
     public void Play()

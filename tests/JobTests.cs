@@ -14,14 +14,14 @@ public class JobTests
         Time.Frame(0.1f);
     }
 
-    static void Touch(TouchPhase phase, float y, float x = 540) => Time.Frame(0.1f, new Touch(0, phase, new(x, y)));
+    static void Touch(TouchPhase phase, float y, float deltaTime = 0.1f) => Time.Frame(deltaTime, new Touch(0, phase, new(540, y)));
 
     static void Near(Vector3 expected, Vector3 actual) => Assert.True((expected - actual).magnitude < 0.01f, $"{actual}");
 
     [Fact]
     public void GrabDragThrow()
     {
-        Touch(Began, 0, 0);
+        Touch(Began, 0);
         Touch(Began, 1376);
         Touch(Moved, 1920);
         Assert.Equal((false, 0f), (ball.useGravity, ball.velocity.magnitude));
@@ -31,6 +31,7 @@ public class JobTests
         Touch(Moved, 977.5f);
         Near(new Vector3(0, 1, 0), ball.velocity);
         Touch(Moved, 1920);
+        Touch(Moved, 1920, 0);
         Assert.Equal(10, ball.velocity.magnitude, 0.01);
         ball.velocity = new Vector3(0, 2, 0);
         Touch(Ended, 960);
@@ -73,10 +74,10 @@ public class JobTests
         gm.Play();
         Time.Frame(0.25f);
         Assert.Equal((false, 59.75f), (gm.playScreen.activeSelf, gm.timeLeft));
-        for (int i = 0; i < 60; i++) {
+        for (int i = 0; i < 61; i++) {
             Time.Frame(1);
         }
-        Assert.True(gm.gameOverScreen.activeSelf);
+        Assert.Equal((true, -0.25f), (gm.gameOverScreen.activeSelf, gm.timeLeft));
     }
 
     [Fact]
