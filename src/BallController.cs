@@ -135,7 +135,7 @@ public class BallController : MonoBehaviour
             Rigidbody ball = gameObject.GetComponent<Rigidbody>();
             ball.velocity = Vector3.zero;
             ball.useGravity = false;
-            c.gameObject.transform.eulerAngles = new Vector3(0f, 0f, 0f);
+            c.gameObject.transform.eulerAngles = Vector3.zero;
             ball.angularVelocity = Vector3.zero;
         }
     }
